@@ -1,0 +1,22 @@
+namespace ExcelView
+{
+    /// <summary>
+    /// One result row per point; readers choose which fields they fill, and f5 is not used by the
+    /// code shown.
+    /// </summary>
+    class Eintrag
+    {
+        public float f1 { get; set; }
+        public float f2 { get; set; }
+        public float f3 { get; set; }
+        public float f4 { get; set; }
+        public float f5 { get; set; }
+        public Eintrag()
+        {
+
+        }
+
+    }
+
+
+}

@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace _3DNet
+{
+    /// <summary>
+    /// Application entry
+    /// </summary>
+    public partial class App : Application
+    {
+    }
+}
