@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Microsoft.Office.Interop.Excel;
+using Range = Microsoft.Office.Interop.Excel.Range;
 namespace ExcelView
 {
     internal partial class Querkraefte
