@@ -97,7 +97,7 @@ namespace ExcelView
             }
             else
             {
-                int i = (iloadcases + 5 - sLetters.Length);
+                int i = (iloadcases + 5 + 1 - sLetters.Length);
                 if (i == 0) { i = 1; }
                 svar = System.Convert.ToString(sLetters[1]) + System.Convert.ToString(sLetters[i]) + "2";
             }
@@ -113,7 +113,7 @@ namespace ExcelView
             }
             else
             {
-                int i = (iloadcases + 4 - sLetters.Length);
+                int i = (iloadcases + 4 + 1 - sLetters.Length);
                 if (i == 0) { i = 1; }
                 svar = System.Convert.ToString(sLetters[1]) + System.Convert.ToString(sLetters[i]) + "2";
             }
@@ -170,15 +170,15 @@ namespace ExcelView
         {//Spannungspunkte einlesen
             FileStream fs = new FileStream(s1, FileMode.Open);
             long lLength = fs.Length;
-            // Each point record is 60 bytes. Only the first two float32 values, X and Y, are used,
-            // and the seek skips the rest of the record.
-            iEntries = lLength / 60;
+            // Each point record is 48 bytes (12 + 16 + 16 + 4), as the other readers of SP take it.
+            // Only the first two float32 values, X and Y, are used, and the seek skips the rest.
+            iEntries = lLength / 48;
             BinaryReader br = new BinaryReader(fs);
             for (int i = 1; i <= iEntries; i++)
             {
                 {
                     
-                    br.BaseStream.Seek((i - 1) * 60, SeekOrigin.Begin);
+                    br.BaseStream.Seek((i - 1) * 48, SeekOrigin.Begin);
                     fx[i] = br.ReadSingle();
                     fy[i] = br.ReadSingle();
                 }

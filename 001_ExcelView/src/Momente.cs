@@ -90,7 +90,7 @@ namespace ExcelView
             }
             else
             {
-                int i = (iColumnStartMax - sLetters.Length);
+                int i = (iColumnStartMax + 1 - sLetters.Length);
                 if (i == 0) { i = 1; }
                 svar = System.Convert.ToString(sLetters[1]) + System.Convert.ToString(sLetters[i]) + "2";
             }
@@ -105,7 +105,7 @@ namespace ExcelView
             }
             else
             {
-                int i = (iColumnStartMin - sLetters.Length);
+                int i = (iColumnStartMin + 1 - sLetters.Length);
                 if (i == 0) { i = 1; }
                 svar = System.Convert.ToString(sLetters[1]) + System.Convert.ToString(sLetters[i]) + "2";
             }
@@ -142,6 +142,7 @@ namespace ExcelView
                 float fij = br.ReadSingle();
                 float fik = br.ReadSingle();
                 float fim = br.ReadSingle();
+                float fin = br.ReadSingle();
             }
             fs.Close();
         }
@@ -150,11 +151,11 @@ namespace ExcelView
         {//Spannungspunkte einlesen
             FileStream fs = new FileStream(s1, FileMode.Open);
             long lLength = fs.Length;
-            iEntries = lLength / 60;
+            iEntries = lLength / 48;
             BinaryReader br = new BinaryReader(fs);
             for (int i = 1; i <= iEntries; i++)
             { 
-                    br.BaseStream.Seek((i - 1) * 60, SeekOrigin.Begin);
+                    br.BaseStream.Seek((i - 1) * 48, SeekOrigin.Begin);
                     fx[i] = br.ReadSingle();
                     fy[i] = br.ReadSingle();
             }

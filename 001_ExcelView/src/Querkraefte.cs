@@ -103,9 +103,9 @@ namespace ExcelView
                 this.svar = Convert.ToString(this.sLetters[iColumnStartMax]) + "2";
                 return;
             }
-            // Past "Z", a two-letter column "A?" is built from the overflow. An overflow of 0 is
-            // raised to 1 so that it maps to "A" and not to the "0" placeholder.
-            int num = iColumnStartMax - this.sLetters.Length;
+            // Past "Z", a two-letter column "A?" is built from the overflow: column 27 gives "AA"
+            // and column 28 gives "AB".
+            int num = iColumnStartMax + 1 - this.sLetters.Length;
             if (num == 0)
             {
                 num = 1;
@@ -119,7 +119,7 @@ namespace ExcelView
                 this.svar = Convert.ToString(this.sLetters[iColumnStartMin]) + "2";
                 return;
             }
-            int num = iColumnStartMin - this.sLetters.Length;
+            int num = iColumnStartMin + 1 - this.sLetters.Length;
             if (num == 0)
             {
                 num = 1;
@@ -133,8 +133,8 @@ namespace ExcelView
                 this.svar = Convert.ToString(this.sLetters[iColumnStartLC[this.ii]]) + "2";
                 return;
             }
-            // The +1 makes this differ from SpalteMinQ and SpalteMaxQ. With sLetters of length 27,
-            // index 27 yields "AB" here and "AA" there.
+            // As in SpalteMinQ and SpalteMaxQ, with sLetters of length 27, column 27 yields "AA"
+            // and column 28 yields "AB".
             int num = iColumnStartLC[this.ii] + 1 - this.sLetters.Length;
             if (num == 0)
             {
@@ -170,16 +170,16 @@ namespace ExcelView
         {
             FileStream input = new FileStream(this.s1, FileMode.Open);
             long length = input.Length;
-            // Point records are 60 bytes wide, and only the first two floats (X, Y) of each are
+            // Point records are 48 bytes wide, and only the first two floats (X, Y) of each are
             // read. A trailing partial record is dropped by the integer division.
-            this.iEntries = length / 60L;
+            this.iEntries = length / 48L;
             BinaryReader binaryReader = new BinaryReader(input);
             int num = 1;
             while (num <= this.iEntries)
             {
-                // This seeks to the start of each 60-byte record, so the rest of the record is
+                // This seeks to the start of each 48-byte record, so the rest of the record is
                 // skipped without being read.
-                binaryReader.BaseStream.Seek((long)((num - 1) * 60), SeekOrigin.Begin);
+                binaryReader.BaseStream.Seek((long)((num - 1) * 48), SeekOrigin.Begin);
                 this.fx[num] = binaryReader.ReadSingle();
                 this.fy[num] = binaryReader.ReadSingle();
                 num += 1;

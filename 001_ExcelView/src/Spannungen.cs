@@ -130,8 +130,8 @@ namespace ExcelView
             }
             else //2, 3 mal
             {
-                // This branch adds 1 before subtracting the alphabet length, while
-                // SpalteMinBestimmen and SpalteMaxBestimmen do not.
+                // This branch adds 1 before subtracting the alphabet length, as
+                // SpalteMinBestimmen and SpalteMaxBestimmen do: column 28 gives "AB".
                 int i = iColumnStartLC[ii] + 1 - sLetters.Length;
                 if (i == 0) i = 1;
                 svar = Convert.ToString(sLetters[1]) +
@@ -148,7 +148,7 @@ namespace ExcelView
             }
             else //2 mal
             {
-                int i = iColumnStartMin - sLetters.Length;
+                int i = iColumnStartMin + 1 - sLetters.Length;
                 if (i == 0) i = 1;
                 svar = Convert.ToString(sLetters[1]) +
                     Convert.ToString(sLetters[i]) + "2";
@@ -165,7 +165,7 @@ namespace ExcelView
             }
             else //2 mal
             {
-                int i = iColumnStartMax - sLetters.Length;
+                int i = iColumnStartMax + 1 - sLetters.Length;
                 if (i == 0) i = 1;
                 svar = Convert.ToString(sLetters[1]) +
                     Convert.ToString(sLetters[i]) + "2";
