@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
 
 namespace Microsoft.Office.Interop.Excel
 {
@@ -25,17 +24,14 @@ namespace Microsoft.Office.Interop.Excel
             get { return new ExcelRange(this, 1, 1, MaxRows, MaxColumns); }
         }
 
-        // An A1 address such as "C2" or "AB2"; Cell2 marks the opposite corner.
+        // An A1 address such as "C2" or "AB2", one cell; the program gives no Cell2.
         public Range this[object Cell1, object Cell2]
         {
             get
             {
-                int row1, col1, row2, col2;
-                Adresse((string)Cell1, out row1, out col1);
-                if (Cell2 == null || Cell2 is Missing) return new ExcelRange(this, row1, col1, 1, 1);
-                Adresse((string)Cell2, out row2, out col2);
-                return new ExcelRange(this, Math.Min(row1, row2), Math.Min(col1, col2),
-                    Math.Abs(row2 - row1) + 1, Math.Abs(col2 - col1) + 1);
+                int row, col;
+                Adresse((string)Cell1, out row, out col);
+                return new ExcelRange(this, row, col, 1, 1);
             }
         }
 
