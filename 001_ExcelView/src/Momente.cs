@@ -60,7 +60,7 @@ namespace ExcelView
                 if (ii == iloadcases)
                 {
                     // The envelopes (_0_1_ for min, _0_2_ for max) come after the last load case.
-                    // They reuse the same 32-byte record layout.
+                    // They reuse the same 28-byte record layout.
                     s1 = sPath + "M_S" + System.Convert.ToString(iSatz) + "_0_1_." + sPos;
                     if (File.Exists(s1) == false) { return; }
                     MomenteEinlesen();
@@ -129,9 +129,10 @@ namespace ExcelView
             FileStream fs = new FileStream(s1, FileMode.Open);
             long lLength = fs.Length;
             iEntries = lLength / 4;
-            // Each record is 32 bytes, that is eight float32 values. Floats 2 to 4 are kept as the
-            // three moment components and the others are skipped. A 320-byte file holds 10 points.
-            iEntries = iEntries / 8;
+            // Each record is 28 bytes, that is seven float32 values, as 3DNet reads them too. Floats
+            // 2 to 4 are kept as the three moment components and the others are skipped. A 280-byte
+            // file holds 10 points.
+            iEntries = iEntries / 7;
             BinaryReader br = new BinaryReader(fs);
             for (int i = 1; i <= iEntries; i++)
             {
@@ -142,7 +143,6 @@ namespace ExcelView
                 float fij = br.ReadSingle();
                 float fik = br.ReadSingle();
                 float fim = br.ReadSingle();
-                float fin = br.ReadSingle();
             }
             fs.Close();
         }

@@ -56,7 +56,7 @@ namespace ExcelView.Tests
                     int kk = k;
                     string sName = k <= iloadcases ? s + "0" + k : "_S" + s + "_0_" + (k - iloadcases) + "_";
                     Datei("W" + sName, w => Punkt(w, i => Floats(w, 4, c => c == 2 ? Wert(s, kk, c, i) / 1000 : Wert(s, kk, c, i))));
-                    Datei("M" + sName, w => Punkt(w, i => Floats(w, 8, c => Wert(s, kk, c, i))));
+                    Datei("M" + sName, w => Punkt(w, i => Floats(w, 7, c => Wert(s, kk, c, i))));
                     Datei("Q" + sName, w => Punkt(w, i => Floats(w, 4, c => Wert(s, kk, c, i))));
                     Datei("S1" + sName, w => Punkt(w, i =>
                     {
