@@ -670,9 +670,9 @@ namespace _3DNet
                 BinaryReader br5 = new BinaryReader(fs5);
 
                 iNodesU = br5.ReadInt16();
-                // Each position's own count is stored alone, and the next position's nodes are
-                // placed after the offset given by this count.
-                iNodesUPos[k] = iNodesU;
+                // The counts add up, so iNodesUPos[k - 1] is where position k's nodes start and
+                // iNodesUPos[k] where the next position's start.
+                iNodesUPos[k] = (short)(iNodesUPos[k - 1] + iNodesU);
 
                 //Read Coordinates and numbering of every boundary node
                 for (int i = 1; i <= iNodesU; i++)

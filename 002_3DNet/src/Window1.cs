@@ -30,8 +30,7 @@ namespace _3DNet
         /// </summary>
         public int iPositions;
         /// <summary>
-        /// Entry count read from the stored list; the Delete handler also uses it as the range to
-        /// rebuild.
+        /// Entry count read from the stored list; the Delete handler sets it to the new stack size.
         /// </summary>
         public int iEntries;
         /// <summary>
@@ -278,14 +277,16 @@ namespace _3DNet
                     {
                         ListBox2.Items.Clear();
 
-                        for (i = 1; i <= iEntries; i++)
+                        for (i = 1; i <= iPositions; i++)
                         {
                             // Only entries whose slot in myStrings stayed null are put back, and k
-                            // counts them as the new stack size.
+                            // counts them as the new stack size. sPos is compacted in place; k
+                            // never exceeds i, so no entry is overwritten before it is read.
                             if (myStrings[i] == null)
                             {
                                 ListBox2.Items.Add(sPos[i]);
                                 ++k;
+                                sPos[k] = sPos[i];
                             }
                         }
 
