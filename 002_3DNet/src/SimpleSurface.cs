@@ -163,8 +163,13 @@ namespace _3DNet
             {
                 for (int i = iTri + 1; i <= iTri + iTrianglesPos[k]; i++)
                 {
-                    Dreieck(Tri[i], fzObenPos[k], mesh, lines1, ref icount);
-                    if (isBodenplatte && k == 1) Dreieck(Tri[i], fzUntenPos[k], mesh, lines1, ref icount);
+                    Dreieck(Punkt(Tri[i].nodeA, fzObenPos[k]), Punkt(Tri[i].nodeB, fzObenPos[k]), Punkt(Tri[i].nodeC, fzObenPos[k]),
+                            mesh, lines1, ref icount);
+                    if (isBodenplatte && k == 1)
+                    {
+                        Dreieck(Punkt(Tri[i].nodeA, fzUntenPos[k]), Punkt(Tri[i].nodeB, fzUntenPos[k]), Punkt(Tri[i].nodeC, fzUntenPos[k]),
+                                mesh, lines1, ref icount);
+                    }
                 }
                 iTri += iTrianglesPos[k];
 
@@ -192,14 +197,8 @@ namespace _3DNet
 
             for (int i = 1; i <= iTriangles; i++)
             {
-                Point3D a = Punkt(Tri[i].nodeA), b = Punkt(Tri[i].nodeB), c = Punkt(Tri[i].nodeC);
-                if (IsHiddenLine) Flaeche(mesh, a, b, c, ref icount);
-                if (isMesh)
-                {
-                    Linie(lines1, a, b);
-                    Linie(lines1, b, c);
-                    Linie(lines1, c, a);
-                }
+                Triangle t = Tri[i];
+                Dreieck(Punkt(t.nodeA, wval[t.nodeA]), Punkt(t.nodeB, wval[t.nodeB]), Punkt(t.nodeC, wval[t.nodeC]), mesh, lines1, ref icount);
             }
 
             for (int i = 1; i <= netz.iNodesUPos[1]; i++)
@@ -209,34 +208,31 @@ namespace _3DNet
             }
         }
 
-        private Point3D Punkt(int iNode)
+        private Point3D Punkt(int iNode, float z)
         {
-            return new Point3D(Node[iNode].x, Node[iNode].y, wval[iNode]);
+            return new Point3D(Node[iNode].x, Node[iNode].y, z);
         }
 
-        private void Dreieck(Triangle t, float z, MeshGeometry3D mesh, Point3DCollection lines1, ref int icount)
+        /// <summary>
+        /// A face in the mesh while hidden lines are drawn, its edges while the mesh shows
+        /// </summary>
+        private void Dreieck(Point3D a, Point3D b, Point3D c, MeshGeometry3D mesh, Point3DCollection lines1, ref int icount)
         {
-            Point3D a = new Point3D(Node[t.nodeA].x, Node[t.nodeA].y, z);
-            Point3D b = new Point3D(Node[t.nodeB].x, Node[t.nodeB].y, z);
-            Point3D c = new Point3D(Node[t.nodeC].x, Node[t.nodeC].y, z);
-
-            if (IsHiddenLine) Flaeche(mesh, a, b, c, ref icount);
+            if (IsHiddenLine)
+            {
+                mesh.Positions.Add(a);
+                mesh.Positions.Add(b);
+                mesh.Positions.Add(c);
+                mesh.TriangleIndices.Add(icount++);
+                mesh.TriangleIndices.Add(icount++);
+                mesh.TriangleIndices.Add(icount++);
+            }
             if (isMesh)
             {
                 Linie(lines1, a, b);
                 Linie(lines1, b, c);
                 Linie(lines1, c, a);
             }
-        }
-
-        private static void Flaeche(MeshGeometry3D mesh, Point3D a, Point3D b, Point3D c, ref int icount)
-        {
-            mesh.Positions.Add(a);
-            mesh.Positions.Add(b);
-            mesh.Positions.Add(c);
-            mesh.TriangleIndices.Add(icount++);
-            mesh.TriangleIndices.Add(icount++);
-            mesh.TriangleIndices.Add(icount++);
         }
 
         private static void Linie(Point3DCollection lines, Point3D a, Point3D b)
@@ -250,25 +246,18 @@ namespace _3DNet
         /// </summary>
         private void Normieren(params Point3DCollection[] alle)
         {
-            double zmin = 0, zmax = 0;
+            double zmin = 0, zmax = 0, h = 0;
             foreach (Point3DCollection pts in alle)
             {
                 foreach (Point3D pt in pts)
                 {
                     zmin = Math.Min(zmin, pt.Z);
                     zmax = Math.Max(zmax, pt.Z);
+                    h = Math.Max(h, Math.Max(Math.Abs(pt.X - fCenterx), Math.Abs(pt.Y - fCentery)));
                 }
             }
             double zc = 0.5 * (zmin + zmax);
-
-            double h = 0;
-            foreach (Point3DCollection pts in alle)
-            {
-                foreach (Point3D pt in pts)
-                {
-                    h = Math.Max(h, Math.Max(Math.Abs(pt.X - fCenterx), Math.Max(Math.Abs(pt.Y - fCentery), Math.Abs(pt.Z - zc))));
-                }
-            }
+            h = Math.Max(h, zmax - zc);
             if (h == 0) h = 1;
 
             foreach (Point3DCollection pts in alle)
