@@ -97,9 +97,9 @@ namespace ExcelView
             }
             else
             {
-                int i = (iloadcases + 5 + 1 - sLetters.Length);
+                int i = (iloadcases + 5 - 1) % 26 + 1;
                 if (i == 0) { i = 1; }
-                svar = System.Convert.ToString(sLetters[1]) + System.Convert.ToString(sLetters[i]) + "2";
+                svar = System.Convert.ToString(sLetters[(iloadcases + 5 - 1) / 26]) + System.Convert.ToString(sLetters[i]) + "2";
             }
         }
 
@@ -113,23 +113,24 @@ namespace ExcelView
             }
             else
             {
-                int i = (iloadcases + 4 + 1 - sLetters.Length);
+                int i = (iloadcases + 4 - 1) % 26 + 1;
                 if (i == 0) { i = 1; }
-                svar = System.Convert.ToString(sLetters[1]) + System.Convert.ToString(sLetters[i]) + "2";
+                svar = System.Convert.ToString(sLetters[(iloadcases + 4 - 1) / 26]) + System.Convert.ToString(sLetters[i]) + "2";
             }
         }
         private void SpalteBestimmen()
         {
-            if (ii < sLetters.Length)
+            if (ii + 2 < sLetters.Length)
             {
                 // Load case ii goes into column ii + 2, after X and Y. Load case 1 gives "C2".
                 svar = sLetters[ii + 2] + "2";
             }
             else
             {
-                int i = (ii - sLetters.Length);
+                // Past "Z" the column gets two letters: load case 25 gives "AA2".
+                int i = (ii + 2 - 1) % 26 + 1;
                 if (i == 0) { i = 1; }
-                svar = System.Convert.ToString(sLetters[1]) + System.Convert.ToString(sLetters[i]) + "2";
+                svar = System.Convert.ToString(sLetters[(ii + 2 - 1) / 26]) + System.Convert.ToString(sLetters[i]) + "2";
             }
         }
         private void DurchbiegungenEinlesen()

@@ -90,9 +90,9 @@ namespace ExcelView
             }
             else
             {
-                int i = (iColumnStartMax + 1 - sLetters.Length);
+                int i = (iColumnStartMax - 1) % 26 + 1;
                 if (i == 0) { i = 1; }
-                svar = System.Convert.ToString(sLetters[1]) + System.Convert.ToString(sLetters[i]) + "2";
+                svar = System.Convert.ToString(sLetters[(iColumnStartMax - 1) / 26]) + System.Convert.ToString(sLetters[i]) + "2";
             }
         }
 
@@ -105,9 +105,9 @@ namespace ExcelView
             }
             else
             {
-                int i = (iColumnStartMin + 1 - sLetters.Length);
+                int i = (iColumnStartMin - 1) % 26 + 1;
                 if (i == 0) { i = 1; }
-                svar = System.Convert.ToString(sLetters[1]) + System.Convert.ToString(sLetters[i]) + "2";
+                svar = System.Convert.ToString(sLetters[(iColumnStartMin - 1) / 26]) + System.Convert.ToString(sLetters[i]) + "2";
             }
         }
         private void SpalteBestimmen(int[] iColumnStartLC)
@@ -119,9 +119,9 @@ namespace ExcelView
             }
             else
             {
-                int i = (iColumnStartLC[ii] + 1 - sLetters.Length);
+                int i = (iColumnStartLC[ii] - 1) % 26 + 1;
                 if (i == 0) { i = 1; }
-                svar = System.Convert.ToString(sLetters[1]) + System.Convert.ToString(sLetters[i]) + "2";
+                svar = System.Convert.ToString(sLetters[(iColumnStartLC[ii] - 1) / 26]) + System.Convert.ToString(sLetters[i]) + "2";
             }
         }
         private void MomenteEinlesen()

@@ -103,14 +103,14 @@ namespace ExcelView
                 this.svar = Convert.ToString(this.sLetters[iColumnStartMax]) + "2";
                 return;
             }
-            // Past "Z", a two-letter column "A?" is built from the overflow: column 27 gives "AA"
-            // and column 28 gives "AB".
-            int num = iColumnStartMax + 1 - this.sLetters.Length;
+            // Past "Z", a two-letter column is built from the overflow: column 27 gives "AA",
+            // column 28 gives "AB" and column 53 gives "BA".
+            int num = (iColumnStartMax - 1) % 26 + 1;
             if (num == 0)
             {
                 num = 1;
             }
-            this.svar = Convert.ToString(this.sLetters[1]) + Convert.ToString(this.sLetters[num]) + "2";
+            this.svar = Convert.ToString(this.sLetters[(iColumnStartMax - 1) / 26]) + Convert.ToString(this.sLetters[num]) + "2";
         }
         private void SpalteMinQ(int iColumnStartMin)
         {
@@ -119,12 +119,12 @@ namespace ExcelView
                 this.svar = Convert.ToString(this.sLetters[iColumnStartMin]) + "2";
                 return;
             }
-            int num = iColumnStartMin + 1 - this.sLetters.Length;
+            int num = (iColumnStartMin - 1) % 26 + 1;
             if (num == 0)
             {
                 num = 1;
             }
-            this.svar = Convert.ToString(this.sLetters[1]) + Convert.ToString(this.sLetters[num]) + "2";
+            this.svar = Convert.ToString(this.sLetters[(iColumnStartMin - 1) / 26]) + Convert.ToString(this.sLetters[num]) + "2";
         }
         private void SpalteBestimmen(int[] iColumnStartLC)
         {
@@ -133,14 +133,14 @@ namespace ExcelView
                 this.svar = Convert.ToString(this.sLetters[iColumnStartLC[this.ii]]) + "2";
                 return;
             }
-            // As in SpalteMinQ and SpalteMaxQ, with sLetters of length 27, column 27 yields "AA"
-            // and column 28 yields "AB".
-            int num = iColumnStartLC[this.ii] + 1 - this.sLetters.Length;
+            // As in SpalteMinQ and SpalteMaxQ, column 27 yields "AA", column 28 yields "AB" and
+            // column 53 yields "BA".
+            int num = (iColumnStartLC[this.ii] - 1) % 26 + 1;
             if (num == 0)
             {
                 num = 1;
             }
-            this.svar = Convert.ToString(this.sLetters[1]) + Convert.ToString(this.sLetters[num]) + "2";
+            this.svar = Convert.ToString(this.sLetters[(iColumnStartLC[this.ii] - 1) / 26]) + Convert.ToString(this.sLetters[num]) + "2";
         }
         private void QuerkraefteEinlesen()
         {

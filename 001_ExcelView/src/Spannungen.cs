@@ -130,11 +130,11 @@ namespace ExcelView
             }
             else //2, 3 mal
             {
-                // This branch adds 1 before subtracting the alphabet length, as
-                // SpalteMinBestimmen and SpalteMaxBestimmen do: column 28 gives "AB".
-                int i = iColumnStartLC[ii] + 1 - sLetters.Length;
+                // Two letters, as in SpalteMinBestimmen and SpalteMaxBestimmen: column 28 gives
+                // "AB" and column 53 gives "BA".
+                int i = (iColumnStartLC[ii] - 1) % 26 + 1;
                 if (i == 0) i = 1;
-                svar = Convert.ToString(sLetters[1]) +
+                svar = Convert.ToString(sLetters[(iColumnStartLC[ii] - 1) / 26]) +
                     Convert.ToString(sLetters[i]) + "2";
             }
         }
@@ -148,9 +148,9 @@ namespace ExcelView
             }
             else //2 mal
             {
-                int i = iColumnStartMin + 1 - sLetters.Length;
+                int i = (iColumnStartMin - 1) % 26 + 1;
                 if (i == 0) i = 1;
-                svar = Convert.ToString(sLetters[1]) +
+                svar = Convert.ToString(sLetters[(iColumnStartMin - 1) / 26]) +
                     Convert.ToString(sLetters[i]) + "2";
             }
 
@@ -165,9 +165,9 @@ namespace ExcelView
             }
             else //2 mal
             {
-                int i = iColumnStartMax + 1 - sLetters.Length;
+                int i = (iColumnStartMax - 1) % 26 + 1;
                 if (i == 0) i = 1;
-                svar = Convert.ToString(sLetters[1]) +
+                svar = Convert.ToString(sLetters[(iColumnStartMax - 1) / 26]) +
                     Convert.ToString(sLetters[i]) + "2";
             }
             

@@ -89,6 +89,7 @@ namespace ExcelView
 
                     //fmax
                     s1 = sPath + "S1_S" + System.Convert.ToString(iSatz) + "_0_2_." + sPos;
+                    if (!File.Exists(s1)) return;
                     VerformungenMaxEinlesen();
 
                     //Max, Min-Spalten ermitteln f. Max- u. Min-Werte
@@ -130,7 +131,7 @@ namespace ExcelView
         {
            
             //max v
-            if(iloadcases + 5 < sLetters.Length)
+            if(iloadcases * 2 + 5 < sLetters.Length)
             {
                 // Column letter for the max pair: with 3 load cases, index 11 gives "K2" and index
                 // 12 gives "L2".
@@ -138,23 +139,23 @@ namespace ExcelView
             }
             else
             {
-                int i = iloadcases + 5 - sLetters.Length;
+                int i = (iloadcases * 2 + 5 - 1) % 26 + 1;
                 if (i == 0) i = 1;
-                svar1 = Convert.ToString(sLetters[1]) +
+                svar1 = Convert.ToString(sLetters[(iloadcases * 2 + 5 - 1) / 26]) +
                     Convert.ToString(sLetters[i]) + "2";
             }
 
 
             //max u
-            if(iloadcases + 5 < sLetters.Length)
+            if(iloadcases * 2 + 6 < sLetters.Length)
             {
                 svar2 =  sLetters[iloadcases * 2 + 6] + "2";
             }
             else
             {
-                int i = iloadcases + 6 - sLetters.Length;
+                int i = (iloadcases * 2 + 6 - 1) % 26 + 1;
                 if (i == 0) i = 1;
-                svar2=  Convert.ToString(sLetters[1]) +
+                svar2=  Convert.ToString(sLetters[(iloadcases * 2 + 6 - 1) / 26]) +
                     Convert.ToString(sLetters[i]) + "2";
             }
             
@@ -164,7 +165,7 @@ namespace ExcelView
         {
            
             //min v
-            if(iloadcases + 4 < sLetters.Length)
+            if(iloadcases * 2 + 3 < sLetters.Length)
             {
                 // Min pair starts right after the load-case pairs: with 3 load cases, index 9
                 // gives "I2" and index 10 gives "J2".
@@ -172,22 +173,22 @@ namespace ExcelView
             }
             else
             {
-                int i = iloadcases + 4 - sLetters.Length;
+                int i = (iloadcases * 2 + 3 - 1) % 26 + 1;
                 if (i == 0) i = 1;
-                svar1 = Convert.ToString(sLetters[1]) +
+                svar1 = Convert.ToString(sLetters[(iloadcases * 2 + 3 - 1) / 26]) +
                     Convert.ToString(sLetters[i]) + "2";
             }
 
             //min u
-            if(iloadcases + 4 < sLetters.Length)
+            if(iloadcases * 2 + 4 < sLetters.Length)
             {
                 svar2 = sLetters[iloadcases * 2 + 4] + "2";
             }
             else
             {
-                int i = iloadcases + 5 - sLetters.Length;
+                int i = (iloadcases * 2 + 4 - 1) % 26 + 1;
                 if (i == 0) i = 1;
-                svar2 = Convert.ToString(sLetters[1]) +
+                svar2 = Convert.ToString(sLetters[(iloadcases * 2 + 4 - 1) / 26]) +
                     Convert.ToString(sLetters[i]) + "2";
             }
 
@@ -206,28 +207,28 @@ namespace ExcelView
             int iShift = 2;
             
             //v
-            if (ii < sLetters.Length)
+            if (2 * (ii - 1) + 1 + iShift < sLetters.Length)
             {
                 svar1 = sLetters[2 * (ii - 1) + 1 + iShift] + "2";
             }
             else //2 mal
             {
-                int i = ii - sLetters.Length;
+                int i = (2 * (ii - 1) + 1 + iShift - 1) % 26 + 1;
                 if (i == 0) i = 1;
-                svar1 = Convert.ToString(sLetters[1]) +
+                svar1 = Convert.ToString(sLetters[(2 * (ii - 1) + 1 + iShift - 1) / 26]) +
                     Convert.ToString(sLetters[i]) + "2";
             }
 
             //u
-            if (ii < sLetters.Length)
+            if (2 * ii + iShift < sLetters.Length)
             {
                 svar2 = sLetters[2 * ii + iShift] + "2"; //a special shift
             }
             else //2 mal
             {
-                int i = ii - sLetters.Length;
+                int i = (2 * ii + iShift - 1) % 26 + 1;
                 if (i == 0) i = 1;
-                svar2 = Convert.ToString(sLetters[1]) +
+                svar2 = Convert.ToString(sLetters[(2 * ii + iShift - 1) / 26]) +
                     Convert.ToString(sLetters[i]) + "2";
             }
              

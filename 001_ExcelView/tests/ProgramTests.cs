@@ -100,6 +100,17 @@ namespace ExcelView.Tests
         }
 
         [Fact]
+        public void ManyLoadCasesKeepEveryColumnUnderItsHeader()
+        {
+            Starten(25);
+            Pruefen("Deflections", (27, "LC 25", 25, 2), (29, "min [mm]", 26, 2), (30, "max [mm]", 27, 2));
+            Pruefen("Moments", (99, "LC 25 mxy", 25, 2), (101, "LC 25 myy", 25, 4), (104, "min [kNm/m]", 26, 2), (108, "max [kNm/m]", 27, 2));
+            Pruefen("Shear forces", (75, "LC 25 qx", 25, 2), (76, "LC 25 qy", 25, 3), (79, "min [kN/m]", 26, 2), (82, "max [kN/m]", 27, 2));
+            Pruefen("Stresses", (99, "LC 25 sig xx", 25, 4), (101, "LC 25 sig xy", 25, 6), (104, "min [kN/m2]", 26, 4), (108, "max [kN/m2]", 27, 4));
+            Pruefen("Displacements", (27, "LC 13 u", 13, 2), (52, "LC 25 v", 25, 3), (53, "min [mm]", 26, 2), (56, "max [mm]", 27, 3));
+        }
+
+        [Fact]
         public void MissingFilesEndTheSheetWhereItStands()
         {
             Schreiben(2, 2);
