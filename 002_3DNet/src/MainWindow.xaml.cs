@@ -49,10 +49,10 @@ namespace _3DNet
             ss1.iArgs = i;
             ss1.sPos = ss1.sArg[1];
             ss1.sPos.Remove( ss1.sPos.Length-1);
-            ss1.sPos.Trim();
+            ss1.sPos = ss1.sPos.Trim();
             ss1.sDatenpfad = ss1.sArg[2];
             int l = ss1.sDatenpfad.Length;
-            ss1.sDatenpfad.Trim();
+            ss1.sDatenpfad = ss1.sDatenpfad.Trim();
             // The trailing backslash lets file names be appended directly to the data path.
             ss1.sDatenpfad = ss1.sDatenpfad + "\\";
             ss1.sValue = ss1.sArg[3];
@@ -62,7 +62,7 @@ namespace _3DNet
             ss1.sScale = ss1.sArg[6];
             ss1.isMesh = true;
             ss1.isFloor = true;
-            ss1.isMeshIsDefault = false;
+            ss1.isMeshIsDefault = ss1.isMesh;
 
             // Convert.ToInt32 throws FormatException unless the fifth user argument is an integer.
             iCurrentLC = Convert.ToInt32(ss1.sArg[5]);
@@ -259,8 +259,8 @@ namespace _3DNet
                 // Drucken
                 printDialog.PrintVisual(viewport1, ss1.sTitel);
 
-                // The mesh is switched back on only when isMeshIsDefault is set, and the
-                // constructor leaves it false.
+                // The mesh is switched back on when it was on at the start, as isMeshIsDefault
+                // records.
                 if (ss1.isMeshIsDefault) ss1.isMesh = true;
                 ss1.CreateSurface();
             }

@@ -312,15 +312,15 @@ namespace _3DNet
                     FileStream fs4 = new FileStream(strPath7[k], FileMode.Open);
                     BinaryReader br4 = new BinaryReader(fs4);
 
-                    // Each position's height is the first float of its WANDH file, and its bottom
-                    // is the running top minus that height. Heights 3 and 2.5 give tops 0 and 3
-                    // and bottoms -3 and 0.5.
+                    // Each position's height is the first float of its WANDH file, and it stands
+                    // on the top of the one below. Heights 3 and 2.5 give bottoms 0 and 3 and
+                    // tops 3 and 5.5.
                     fhPos[k] = br4.ReadSingle();
 
                     fs4.Close();
 
-                    fzUntenPos[k] = z1 - fhPos[k];
-                    fzObenPos[k] = z1;
+                    fzUntenPos[k] = z1;
+                    fzObenPos[k] = z1 + fhPos[k];
                     z1 += fhPos[k];
 
                     //TRIANG.POLY
@@ -357,6 +357,8 @@ namespace _3DNet
                     iLine = 0;
                     words = mytext1[iLine].Split(' ');
                     int iAnzahl1 = int.Parse(words[0]);
+                    // Room for this position's elements after those of the positions before.
+                    Array.Resize(ref Tri, iTriangles + iAnzahl1 + 1);
 
                     //Triangles
                     for (int i = 1; i <= iAnzahl1; i++)

@@ -57,7 +57,7 @@ namespace _3DNet
             myBrush.Color = surfaceColor;
 
 			// Material
-			Material myMaterial = new DiffuseMaterial(Brushes.LightSkyBlue);
+			Material myMaterial = new DiffuseMaterial(myBrush);
 
 			// Geometry model
 			GeometryModel3D myGeometry3D = new GeometryModel3D(myMeshGeometry3D, myMaterial);

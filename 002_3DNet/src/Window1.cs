@@ -123,7 +123,7 @@ namespace _3DNet
                 ListBox1.Items.Add(mySubDir[i].Name);
             }
 
-            ListBox1.SelectedItem = 0;
+            ListBox1.SelectedIndex = 0;
 
             // The position's own folder name, with the SDIR prefix, seeds the stack when no stored
             // list exists.
@@ -183,8 +183,9 @@ namespace _3DNet
         /// <param name="e"></param>
         private void ButtonAddClicked(object sender, EventArgs e)
         {
-            // Nothing is added until a folder has been highlighted in the first list.
-            if (myDirName != null)
+            // Nothing is added until a folder has been highlighted in the first list, nor once
+            // the ten slots of sPos are full.
+            if (myDirName != null && iPositions < sPos.Length - 1)
             {
                 ListBox2.Items.Add(myDirName);
                 ++iPositions;
@@ -304,7 +305,15 @@ namespace _3DNet
         {
             if (e.Key == System.Windows.Input.Key.Return)
             {
-                // Enter takes the typed text as the new root and lists everything again from it.
+                // Enter takes the typed text as the new root and lists everything again from it; a
+                // folder that does not exist is reported and the old root stays. Handled keeps the
+                // second registration of this handler, in the XAML, from running it again.
+                e.Handled = true;
+                if (!Directory.Exists(TextBox1.Text))
+                {
+                    MessageBox.Show("Directory " + TextBox1.Text + " not found!");
+                    return;
+                }
                 myRoot = TextBox1.Text;
                 ListBox2.Items.Clear();
                 ShowDir();
