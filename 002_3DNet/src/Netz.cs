@@ -675,6 +675,8 @@ namespace _3DNet
                 // The counts add up, so iNodesUPos[k - 1] is where position k's nodes start and
                 // iNodesUPos[k] where the next position's start.
                 iNodesUPos[k] = (short)(iNodesUPos[k - 1] + iNodesU);
+                // Room for the boundary nodes of this position after those of the positions before.
+                Array.Resize(ref NodeU, iNodesUPos[k] + 1);
 
                 //Read Coordinates and numbering of every boundary node
                 for (int i = 1; i <= iNodesU; i++)
