@@ -38,7 +38,7 @@ namespace ExcelView
         /// Both loops write from entry[1] on, so the wall values overwrite the first macro values
         /// rather than following them.
         /// </summary>
-        private void WandeMaxKraefteEinlesen(int iEntriesMacros, int iEntriesWalls)
+        private void WaendeMaxKraefteEinlesen(int iEntriesMacros, int iEntriesWalls)
         {
             FileStream fileStreamNew;
             fileStreamNew = new FileStream(s1, FileMode.Open);
@@ -262,7 +262,7 @@ namespace ExcelView
         }
 
 
-        private void ZahDerLFEinesenl(string s0)
+        private void ZahlDerLFEinlesen(string s0)
         {
             FileStream fileStreamNew;
             fileStreamNew = new FileStream(s0, FileMode.Open);

@@ -43,7 +43,7 @@ namespace ExcelView
                 new Durchbiegungen(fx.Length, sPath, args[0], fx, fy, entry).OutputW(objApp, objBook, objBooks, objSheets, NeuesBlatt(objSheets), iloadcases, iSatz);
                 new Momente(fx.Length, sPath, args[0], fx, fy, entry).OutputM(objApp, objBook, objBooks, objSheets, NeuesBlatt(objSheets), iSatz);
                 new Querkraefte(fx.Length, sPath, args[0], fx, fy, entry).OutputQ(objApp, objBook, objBooks, objSheets, NeuesBlatt(objSheets), iSatz);
-                new Spannungen(fx.Length, sPath, args[0], fx, fy, entry).SOutputU(objApp, objBook, objBooks, objSheets, NeuesBlatt(objSheets), iSatz);
+                new Spannungen(fx.Length, sPath, args[0], fx, fy, entry).OutputS(objApp, objBook, objBooks, objSheets, NeuesBlatt(objSheets), iSatz);
                 new Verformungen(fx.Length, sPath, args[0], fx, fy, entry).OutputU(objApp, objBook, objBooks, objSheets, NeuesBlatt(objSheets), iloadcases, iSatz);
             }
             return 0;

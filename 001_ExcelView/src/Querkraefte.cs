@@ -38,7 +38,7 @@ namespace ExcelView
             this.ZahlDerLFEinlesen(s0);
             // Index 0 is unused. Load case n maps to iColumnStartLC[n].
             int[] iColumnStartLC = new int[this.iloadcases + 1];
-            this.TabellenKooepfe(objSheet, iSatz, iColumnStartLC, out int iColumnStartMin, out int iColumnStartMax);
+            this.TabellenKoepfe(objSheet, iSatz, iColumnStartLC, out int iColumnStartMin, out int iColumnStartMax);
             // Index 0 is a placeholder, so that sLetters[n] is the n-th column letter for n from 1
             // to 26.
             this.sLetters = "0ABCDEFGHIJKLMNOPQRSTUVWXYZ";
@@ -195,7 +195,7 @@ namespace ExcelView
             this.iSets = reader.ReadInt16();
             input.Close();
         }
-        private void TabellenKooepfe(_Worksheet objSheet, int iSatz, int[] iColumnStartLC, out int iColumnStartMin, out int iColumnStartMax)
+        private void TabellenKoepfe(_Worksheet objSheet, int iSatz, int[] iColumnStartLC, out int iColumnStartMin, out int iColumnStartMax)
         {
             // Each load case takes three columns from column 3 on, holding qx, qy and a gap. With
             // 2 load cases the starts are 3 and 6, min is at 10 and max at 13.

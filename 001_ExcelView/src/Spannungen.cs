@@ -33,7 +33,7 @@ namespace ExcelView
 
 
         }
-        public void SOutputU(Excel.Application objApp, Excel._Workbook objBook,
+        public void OutputS(Excel.Application objApp, Excel._Workbook objBook,
               Excel.Workbooks objBooks, Excel.Sheets objSheets,
               Excel._Worksheet objSheet,int iSatz)
         {
