@@ -54,9 +54,6 @@ namespace ExcelView
             this.SpannungspunkteAusgeben(objSheet, tabelle);
             for (this.ii = 1; this.ii <= this.iloadcases; this.ii++)
             {
-                this.s1 = this.sPath + "Q10" + Convert.ToString(this.ii) + "." + this.sPos;
-                // This replaces the name set on the line above, so only the set-specific name
-                // "Q{iSatz}0{ii}.{Pos}" is opened.
                 this.s1 = this.sPath + "Q" + Convert.ToString(iSatz) + "0" + Convert.ToString(this.ii) + "." + this.sPos;
                 if (!File.Exists(this.s1))
                 {
@@ -71,7 +68,6 @@ namespace ExcelView
                 // been written.
                 if (this.ii == this.iloadcases)
                 {
-                    this.s1 = this.sPath + "Q_S1_0_1_." + this.sPos;
                     this.s1 = this.sPath + "Q_S" + Convert.ToString(iSatz) + "_0_1_." + this.sPos;
                     if (!File.Exists(this.s1))
                     {
@@ -80,7 +76,6 @@ namespace ExcelView
                     this.QuerkraefteEinlesen();
                     this.SpalteMinQ(iColumnStartMin);
                     this.AusgabeMinQ(objSheet, tabelle);
-                    this.s1 = this.sPath + "Q_S1_0_2_." + this.sPos;
                     this.s1 = this.sPath + "Q_S" + Convert.ToString(iSatz) + "_0_2_." + this.sPos;
                     if (!File.Exists(this.s1))
                     {
@@ -179,7 +174,7 @@ namespace ExcelView
             {
                 // This seeks to the start of each 48-byte record, so the rest of the record is
                 // skipped without being read.
-                binaryReader.BaseStream.Seek((long)((num - 1) * 48), SeekOrigin.Begin);
+                binaryReader.BaseStream.Seek((num - 1) * 48, SeekOrigin.Begin);
                 this.fx[num] = binaryReader.ReadSingle();
                 this.fy[num] = binaryReader.ReadSingle();
                 num += 1;
@@ -206,8 +201,8 @@ namespace ExcelView
             // max are three columns apart.
             iColumnStartMin = iColumnStartLC[this.iloadcases] + 4;
             iColumnStartMax = iColumnStartLC[this.iloadcases] + 7;
-            objSheet.Cells[(object)1, (object)1] = (object)"X [m]";
-            objSheet.Cells[(object)1, (object)2] = (object)"Y [m]";
+            objSheet.Cells[1, 1] = "X [m]";
+            objSheet.Cells[1, 2] = "Y [m]";
             // The worksheet name is set per set. Another sheet in the same workbook with the same
             // name would make this assignment fail.
             objSheet.Name = "Shear forces Set " + Convert.ToString(iSatz);
@@ -216,15 +211,15 @@ namespace ExcelView
                 for (int index2 = 1; index2 <= 2; ++index2)
                 {
                     if (index2 == 1)
-                        objSheet.Cells[(object)1, (object)(iColumnStartLC[index1] + (index2 - 1))] =
-                            (object)("LC " + Convert.ToString(index1) + " qx");
+                        objSheet.Cells[1, iColumnStartLC[index1] + (index2 - 1)] =
+                            "LC " + Convert.ToString(index1) + " qx";
                     else if (index2 == 2)
-                        objSheet.Cells[(object)1, (object)(iColumnStartLC[index1] + (index2 - 1))] =
-                            (object)("LC " + Convert.ToString(index1) + " qy");
+                        objSheet.Cells[1, iColumnStartLC[index1] + (index2 - 1)] =
+                            "LC " + Convert.ToString(index1) + " qy";
                 }
             }
-            objSheet.Cells[(object)1, (object)iColumnStartMin] = (object)"min [kN/m]";
-            objSheet.Cells[(object)1, (object)iColumnStartMax] = (object)"max [kN/m]";
+            objSheet.Cells[1, iColumnStartMin] = "min [kN/m]";
+            objSheet.Cells[1, iColumnStartMax] = "max [kN/m]";
        }
    }
 }

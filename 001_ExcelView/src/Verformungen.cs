@@ -80,8 +80,6 @@ namespace ExcelView
                     //fmin
                     s1 = sPath + "S1_S" + System.Convert.ToString(iSatz) + "_0_1_." + sPos;
                     if (!File.Exists(s1)) return;
-                    
-                    s1 = sPath + "S1_S" + System.Convert.ToString(iSatz) + "_0_1_." + sPos;
 
                     // Min fills f1 and f2 and max fills f3 and f4, so both can be kept in the same
                     // entries without overwriting each other.
