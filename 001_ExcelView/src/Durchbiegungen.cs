@@ -145,12 +145,12 @@ namespace ExcelView
             // Points are numbered from 1, so entry must hold at least iEntries + 1 elements.
             for (int i = 1; i <= iEntries; i++)
             {
-                float fi = br.ReadSingle();
+                br.ReadSingle();
                 // Only the second float of a record is kept. It is scaled by 1000 to match the
                 // "[mm]" header, so 0.0025 becomes 2.5.
                 entry[i].f2 = br.ReadSingle()*1000;
-                float fij = br.ReadSingle();
-                float fik = br.ReadSingle();
+                br.ReadSingle();
+                br.ReadSingle();
             }
             fs.Close();
         }

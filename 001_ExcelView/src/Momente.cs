@@ -136,13 +136,13 @@ namespace ExcelView
             BinaryReader br = new BinaryReader(fs);
             for (int i = 1; i <= iEntries; i++)
             {
-                float fi = br.ReadSingle();
+                br.ReadSingle();
                 entry[i].f1 = br.ReadSingle();
                 entry[i].f2 = br.ReadSingle();
                 entry[i].f3 = br.ReadSingle();
-                float fij = br.ReadSingle();
-                float fik = br.ReadSingle();
-                float fim = br.ReadSingle();
+                br.ReadSingle();
+                br.ReadSingle();
+                br.ReadSingle();
             }
             fs.Close();
         }

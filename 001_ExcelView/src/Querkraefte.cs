@@ -14,7 +14,6 @@ namespace ExcelView
         private int ii;
         private float[] fx;
         private float[] fy;
-        private float fvalue;
         private string s1;
         private string sPath;
         private string sPos;
@@ -151,12 +150,10 @@ namespace ExcelView
             // assignment throws.
             while (num <= this.iEntries)
             {
-                this.fvalue = binaryReader.ReadSingle();
-                this.fvalue = binaryReader.ReadSingle();
-                this.entry[num].f1 = this.fvalue;
-                this.fvalue = binaryReader.ReadSingle();
-                this.entry[num].f2 = this.fvalue;
-                this.fvalue = binaryReader.ReadSingle();
+                binaryReader.ReadSingle();
+                this.entry[num].f1 = binaryReader.ReadSingle();
+                this.entry[num].f2 = binaryReader.ReadSingle();
+                binaryReader.ReadSingle();
                 num += 1;
             }
             input.Close();
