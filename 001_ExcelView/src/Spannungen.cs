@@ -184,23 +184,15 @@ namespace ExcelView
             
             BinaryReader binaryReaderNew = new BinaryReader(fileStreamNew);
 
-            double dvar1;
-            double dvar2;
-            double dvar3;
-
             for (int i = 1; i <= iEntries; ++i)
             {
                 binaryReaderNew.ReadDouble();
                 binaryReaderNew.ReadDouble();
                 binaryReaderNew.ReadDouble();
 
-                dvar1 = binaryReaderNew.ReadDouble();
-                dvar2 = binaryReaderNew.ReadDouble();
-                dvar3 = binaryReaderNew.ReadDouble();
-
-                entry[i].f1 = Convert.ToSingle(dvar1);
-                entry[i].f2 = Convert.ToSingle(dvar2);
-                entry[i].f3 = Convert.ToSingle(dvar3);
+                entry[i].f1 = Convert.ToSingle(binaryReaderNew.ReadDouble());
+                entry[i].f2 = Convert.ToSingle(binaryReaderNew.ReadDouble());
+                entry[i].f3 = Convert.ToSingle(binaryReaderNew.ReadDouble());
                 binaryReaderNew.ReadDouble();
                 binaryReaderNew.ReadDouble();
                 binaryReaderNew.ReadDouble();

@@ -245,18 +245,12 @@ namespace ExcelView
             
             BinaryReader binaryReaderNew = new BinaryReader(fileStreamNew);
 
-            double dvar1;
-            double dvar2;
-
             for (int i = 1; i <= iEntries; ++i)
             {
                 binaryReaderNew.ReadDouble();
 
-                dvar1 = binaryReaderNew.ReadDouble() * 1000;
-                dvar2 = binaryReaderNew.ReadDouble() * 1000;
-                
-                entry[i].f1 = Convert.ToSingle(dvar1);
-                entry[i].f2 = Convert.ToSingle(dvar2);
+                entry[i].f1 = Convert.ToSingle(binaryReaderNew.ReadDouble() * 1000);
+                entry[i].f2 = Convert.ToSingle(binaryReaderNew.ReadDouble() * 1000);
 
 
                 binaryReaderNew.ReadDouble();
@@ -278,18 +272,12 @@ namespace ExcelView
             
             BinaryReader binaryReaderNew = new BinaryReader(fileStreamNew);
 
-            double dvar1;
-            double dvar2;
-
             for (int i = 1; i <= iEntries; ++i)
             {
                 binaryReaderNew.ReadDouble();
 
-                dvar1 = binaryReaderNew.ReadDouble() * 1000;
-                dvar2 = binaryReaderNew.ReadDouble() * 1000;
-                
-                entry[i].f1 = Convert.ToSingle(dvar1);
-                entry[i].f2 = Convert.ToSingle(dvar2);
+                entry[i].f1 = Convert.ToSingle(binaryReaderNew.ReadDouble() * 1000);
+                entry[i].f2 = Convert.ToSingle(binaryReaderNew.ReadDouble() * 1000);
 
                 binaryReaderNew.ReadDouble();
                 binaryReaderNew.ReadDouble();
@@ -310,18 +298,12 @@ namespace ExcelView
 
             BinaryReader binaryReaderNew = new BinaryReader(fileStreamNew);
 
-            double dvar1;
-            double dvar2;
-
             for (int i = 1; i <= iEntries; ++i)
             {
                 binaryReaderNew.ReadDouble();
 
-                dvar1 = binaryReaderNew.ReadDouble() * 1000;
-                dvar2 = binaryReaderNew.ReadDouble() * 1000;
-                
-                entry[i].f3 = Convert.ToSingle(dvar1);
-                entry[i].f4 = Convert.ToSingle(dvar2);
+                entry[i].f3 = Convert.ToSingle(binaryReaderNew.ReadDouble() * 1000);
+                entry[i].f4 = Convert.ToSingle(binaryReaderNew.ReadDouble() * 1000);
 
                 binaryReaderNew.ReadDouble();
                 binaryReaderNew.ReadDouble();
