@@ -51,7 +51,6 @@ namespace _3DNet
             ss1.sPos.Remove( ss1.sPos.Length-1);
             ss1.sPos = ss1.sPos.Trim();
             ss1.sDatenpfad = ss1.sArg[2];
-            int l = ss1.sDatenpfad.Length;
             ss1.sDatenpfad = ss1.sDatenpfad.Trim();
             // The trailing backslash lets file names be appended directly to the data path.
             ss1.sDatenpfad = ss1.sDatenpfad + "\\";
@@ -306,7 +305,6 @@ namespace _3DNet
         public void MouseUpEv(object sender, System.Windows.Input.MouseEventArgs e)
         {
             isDownButton = false;
-            System.Windows.Point ptNow = e.GetPosition(ss1.viewport3d);
 
         }
       
@@ -321,11 +319,10 @@ namespace _3DNet
         {
             if (isDownButton)
             {
-                double scale = 1;
+                double scale = 100;
                 System.Windows.Point ptNow = e.GetPosition(ss1.viewport3d);
                 double dX = ptMouseStart.X - ptNow.X;
                 double dY = ptMouseStart.Y - ptNow.Y;
-                scale = 100;
 
 
                 if (isXKey)
