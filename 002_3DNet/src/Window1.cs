@@ -52,7 +52,6 @@ namespace _3DNet
             InitializeComponent();
 
             this.KeyDown += new System.Windows.Input.KeyEventHandler(FH_KeyDown2);
-            TextBox1.KeyDown += new System.Windows.Input.KeyEventHandler(TextOnKeyDown);
         }
 
         /// <summary>
@@ -306,9 +305,7 @@ namespace _3DNet
             if (e.Key == System.Windows.Input.Key.Return)
             {
                 // Enter takes the typed text as the new root and lists everything again from it; a
-                // folder that does not exist is reported and the old root stays. Handled keeps the
-                // second registration of this handler, in the XAML, from running it again.
-                e.Handled = true;
+                // folder that does not exist is reported and the old root stays.
                 if (!Directory.Exists(TextBox1.Text))
                 {
                     MessageBox.Show("Directory " + TextBox1.Text + " not found!");
